@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class GameInputTouchRight : MonoBehaviour
+{
+	/// <summary>
+	/// Holding sets Right to 1. Releasing sets it back to 0.
+	/// </summary>
+	void OnPress(bool pressed)
+	{
+		if (pressed)
+			SingletonMonoBehaviour<GameInputTouchController>.Instance.Right = 1;
+		else
+			SingletonMonoBehaviour<GameInputTouchController>.Instance.Right = 0;
+	}
+}

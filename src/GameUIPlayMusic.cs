@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class GameUIPlayMusic : MonoBehaviour
+{
+	/// <summary>
+	/// Music starts only when sound is enabled in RunTimeData.
+	/// </summary>
+	void Start () 
+	{
+		if (SingletonMonoBehaviour<RunTimeData>.Instance.SoundEnabled)
+		{
+			AudioController.Play("In-game");
+		}
+	}
+
+}
