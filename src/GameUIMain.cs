@@ -119,17 +119,14 @@ public class GameUIMain : SingletonMonoBehaviour<GameUIMain>, IRGKUI
         {
             if (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestPosition > 3)
             {
-                SingletonMonoBehaviour<RunTimeData>.Instance.TokensOnlySave += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.ThirdPrizePoolInTokens;
                 earnedTokensInRace += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.ThirdPrizePoolInTokens;
             }
             if (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestPosition > 2)
             {
-                SingletonMonoBehaviour<RunTimeData>.Instance.TokensOnlySave += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.SecondPrizePoolInTokens;
                 earnedTokensInRace += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.SecondPrizePoolInTokens;
             }
             if (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestPosition > 1)
             {
-                SingletonMonoBehaviour<RunTimeData>.Instance.TokensOnlySave += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.FirstPrizePoolInTokens;
                 earnedTokensInRace += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.FirstPrizePoolInTokens;
             }
         }
@@ -137,12 +134,10 @@ public class GameUIMain : SingletonMonoBehaviour<GameUIMain>, IRGKUI
         {
             if (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestPosition > 3)
             {
-                SingletonMonoBehaviour<RunTimeData>.Instance.TokensOnlySave += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.ThirdPrizePoolInTokens;
                 earnedTokensInRace += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.ThirdPrizePoolInTokens;
             }
             if (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestPosition > 2)
             {
-                SingletonMonoBehaviour<RunTimeData>.Instance.TokensOnlySave += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.SecondPrizePoolInTokens;
                 earnedTokensInRace += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.SecondPrizePoolInTokens;
             }
         }
@@ -150,9 +145,15 @@ public class GameUIMain : SingletonMonoBehaviour<GameUIMain>, IRGKUI
         {
             if (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestPosition > 3)
             {
-                SingletonMonoBehaviour<RunTimeData>.Instance.TokensOnlySave += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.ThirdPrizePoolInTokens;
                 earnedTokensInRace += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.ThirdPrizePoolInTokens;
             }
+        }
+
+        // The pools are saved once, as their sum: TokensOnlySave adds to the tokens in memory, so a
+        // save per pool would keep only the last one.
+        if (earnedTokensInRace > 0)
+        {
+            SingletonMonoBehaviour<RunTimeData>.Instance.TokensOnlySave += earnedTokensInRace;
         }
 
         // Coins pay the full pool for the finishing place. If that place or better was reached

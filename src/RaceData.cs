@@ -12,7 +12,10 @@ public class RaceData {
     public int LevelToUnlock;
     public string RaceOverview = "01";
 
-    private float _bestTime;
+    /// <summary>
+    /// float.MaxValue stands for no finish yet, so any real time counts as better.
+    /// </summary>
+    private float _bestTime = float.MaxValue;
     public float BestTime {
         get { return _bestTime; }
         set { _bestTime = value; ES2.Save ( _bestTime, Identifier + "SaveBestTime" ); }

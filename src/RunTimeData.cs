@@ -165,6 +165,11 @@ public class RunTimeData : SingletonMonoBehaviour<RunTimeData>
 		{
 			_coins = ES2.Load<int>(_saveCoinsId);
 		}
+
+		if (ES2.Exists(_saveTotalCoinsId))
+		{
+			_totalCoins = ES2.Load<int>(_saveTotalCoinsId);
+		}
 		
 		if (ES2.Exists(_saveTokenId))
 		{

@@ -259,7 +259,7 @@ public class UpgradeButton : MonoBehaviour
             vehicleCurrentlyUpgraded.NitroUpgradeLevel == UpgradeManager.Instance.Upgrades[vehicleCurrentlyUpgraded.TiersToUnlock].NitroUpgrade.Count - 1)
         {
             AchievementsManager.Achievement worldClassMechanic = AchievementsManager.Instance.Get("worldClassMechanic");
-            AchievementsManager.Instance.UnlockAchievement(worldClassMechanic.Id);
+            AchievementsManager.Instance.UnlockAchievement(worldClassMechanic);
         }
     }
 }
