@@ -12,14 +12,14 @@ public class ControlsTests : World
         RaceLevel();
         GameInputTouchController steering = GameInputTouchController.Instance;
         GameCoreVehicleParent car = InGamePlayerSingleton.Instance.VehicleParent;
-        GameInputTouchBoost boost = Find<GameInputTouchBoost>();
-        GameInputTouchBrake brake = Find<GameInputTouchBrake>();
+        GameInputTouchBoost boost = Levels.Find<GameInputTouchBoost>();
+        GameInputTouchBrake brake = Levels.Find<GameInputTouchBrake>();
 
-        Press(Find<GameInputTouchLeft>(), true);
-        Press(Find<GameInputTouchRight>(), true);
+        Press(Levels.Find<GameInputTouchLeft>(), true);
+        Press(Levels.Find<GameInputTouchRight>(), true);
         Assert.Equal(new[] { -1f, 1f }, new[] { steering.Left, steering.Right });
-        Press(Find<GameInputTouchLeft>(), false);
-        Press(Find<GameInputTouchRight>(), false);
+        Press(Levels.Find<GameInputTouchLeft>(), false);
+        Press(Levels.Find<GameInputTouchRight>(), false);
         Assert.Equal(new[] { 0f, 0f }, new[] { steering.Left, steering.Right });
 
         Press(boost, true);
@@ -54,7 +54,7 @@ public class ControlsTests : World
     public void TheBrakeIsHeldUntilTheLastTouchLeaves()
     {
         RaceLevel();
-        GameInputTouchBrake brake = Find<GameInputTouchBrake>();
+        GameInputTouchBrake brake = Levels.Find<GameInputTouchBrake>();
 
         Press(brake, true);
         Press(brake, true);
@@ -71,7 +71,7 @@ public class ControlsTests : World
     public void TheCameraFollowsTheCarSwitchesViewsWidensWhileBoostingAndStopsAtTheFinish()
     {
         GameUIMain ui = RaceLevel();
-        Camera camera = Find<Camera>();
+        Camera camera = Levels.Find<Camera>();
         GameCoreVehicleParent car = InGamePlayerSingleton.Instance.VehicleParent;
         car.camForward = new Vector3(0, 1, 0.5f);
         car.camBack = new Vector3(0, 1, -0.5f);
@@ -130,7 +130,7 @@ public class ControlsTests : World
 
         Engine.Step();
 
-        Transform spark = Find<SparkScript>().transform;
+        Transform spark = Levels.Find<SparkScript>().transform;
         Assert.Equal(wheel.sparkPos, spark.position);
         Assert.Equal(90, spark.eulerAngles.y, 3);
     }

@@ -71,7 +71,7 @@ public class GarageTests : World
         UpgradeButton engine = Levels.Garage();
         engine.Focus();
 
-        Click(Find<UpgradeBuyForCoinsButton>());
+        Click(Levels.Find<UpgradeBuyForCoinsButton>());
         Assert.Equal(200, data.Coins);
         Confirm();
 
@@ -82,7 +82,7 @@ public class GarageTests : World
         Assert.Equal(250, UpgradeButton.CurrentPriceInCoins);
         Assert.True(AchievementsManager.Instance.Get("risingStar").unlocked);
         Assert.Equal(1, AchievementsManager.Instance.Get("pimpMyRide").currentValue);
-        Assert.Null(Find<UIConfirmationPopup>());
+        Assert.Null(Levels.Find<UIConfirmationPopup>());
     }
 
     [Fact]
@@ -94,7 +94,7 @@ public class GarageTests : World
         engine.VehicleData.SpeedUpgradeLevel = 0;
         engine.Focus();
 
-        Click(Find<UpgradeBuyForTokensButton>());
+        Click(Levels.Find<UpgradeBuyForTokensButton>());
         Confirm();
 
         Assert.Equal(1, data.Tokens);
@@ -113,7 +113,7 @@ public class GarageTests : World
         car.AccelerationUpgradeLevel = car.TransmissionUpgradeLevel = car.WheelUpgradeLevel = car.NitroUpgradeLevel = 2;
         engine.Focus();
 
-        Click(Find<UpgradeBuyForTokensButton>());
+        Click(Levels.Find<UpgradeBuyForTokensButton>());
         Confirm();
 
         Assert.Equal("Engine\nStage Max", UpgradeAccessor.Instance.UpgradeLabel.text);
@@ -133,7 +133,7 @@ public class GarageTests : World
 
         Click((Component)UnityEngine.Object.FindObjectOfType(button));
         Confirm();
-        Assert.Equal("Do you want to visit the shop to get more " + currency + " ?", Find<UIConfirmationPopup>().Label.text);
+        Assert.Equal("Do you want to visit the shop to get more " + currency + " ?", Levels.Find<UIConfirmationPopup>().Label.text);
         Confirm();
 
         Assert.False(UpgradeAccessor.Instance);

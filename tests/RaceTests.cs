@@ -157,13 +157,13 @@ public class RaceTests : World
         Levels.Make<GameUIRetryButton>("RetryButton", null);
         Levels.Activate();
 
-        Click(Find<GameUIPauseButton>());
+        Click(Levels.Find<GameUIPauseButton>());
         Assert.Equal(0, Time.timeScale);
-        Click(Find<GameUIResumeButton>());
+        Click(Levels.Find<GameUIResumeButton>());
         Assert.Equal(1, Time.timeScale);
 
         Time.timeScale = 0;
-        Click(Find<GameUIRetryButton>());
+        Click(Levels.Find<GameUIRetryButton>());
         Assert.Equal(1, Time.timeScale);
         Assert.NotNull(GameObject.Find("LoadingPopup"));
         Engine.Step();
@@ -174,7 +174,7 @@ public class RaceTests : World
         Levels.Make<GameUIExitButton>("ExitButton", null);
         Levels.Activate();
         Time.timeScale = 0;
-        Click(Find<GameUIExitButton>());
+        Click(Levels.Find<GameUIExitButton>());
         Assert.Equal(1, Time.timeScale);
         Engine.Step();
         Assert.Equal("MainMenu", Application.loadedLevelName);
@@ -214,11 +214,11 @@ public class RaceTests : World
         body.velocity = new Vector3(0, 0, 30);
         body.angularVelocity = new Vector3(1, 0, 0);
 
-        Click(Find<GameUIRecoverButton>());
+        Click(Levels.Find<GameUIRecoverButton>());
         Assert.Equal(new Vector3(5, 0, 120), car.position);
 
         ui.RaceManager.IsRaceStarted = true;
-        Click(Find<GameUIRecoverButton>());
+        Click(Levels.Find<GameUIRecoverButton>());
 
         Assert.Equal(new Vector3(0, 10, 100), car.position);
         Assert.Equal(30, car.localEulerAngles.y, 3);

@@ -55,11 +55,6 @@ public abstract class World
         return Boot();
     }
 
-    protected static T Find<T>() where T : UnityEngine.Object
-    {
-        return Levels.Find<T>();
-    }
-
     protected static void Click(Component widget)
     {
         widget.gameObject.SendMessage("OnClick");
@@ -75,7 +70,7 @@ public abstract class World
     /// </summary>
     protected static void Confirm()
     {
-        Find<UIConfirmationPopup>().ConfirmButton.SendMessage("OnClick");
+        Levels.Find<UIConfirmationPopup>().ConfirmButton.SendMessage("OnClick");
         Engine.Step();
     }
 }

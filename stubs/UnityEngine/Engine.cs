@@ -39,11 +39,6 @@ namespace UnityEngine
         public static readonly List<string> Levels = new List<string>();
 
         /// <summary>
-        /// The length of one frame in seconds, before the time scale.
-        /// </summary>
-        public static float FrameTime = 0.02f;
-
-        /// <summary>
         /// Raised by Clear, so that the other stand-ins start a new run too.
         /// </summary>
         public static event Action Cleared;
@@ -57,7 +52,8 @@ namespace UnityEngine
             for (int i = 0; i < frames; ++i)
             {
                 Time.frameCount++;
-                Time.deltaTime = FrameTime * Time.timeScale;
+                // A frame lasts one physics step of scaled time.
+                Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
                 _time += Time.deltaTime;
                 Time.time = (float)_time;
 

@@ -78,9 +78,10 @@ namespace UnityEngine
         {
             foreach (GameObject go in Engine.objects)
             {
-                if (go.activeInHierarchy && go.GetComponent(type) != null)
+                Component found = go.GetComponent(type);
+                if (found != null && go.activeInHierarchy)
                 {
-                    return go.GetComponent(type);
+                    return found;
                 }
             }
             return null;
