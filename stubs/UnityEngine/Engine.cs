@@ -89,11 +89,13 @@ namespace UnityEngine
                 Resume(true);
                 Input.EndFrame();
 
-                foreach (Object obj in _destroys.ToArray())
+                // An OnDestroy may destroy more, which goes in the same frame.
+                while (_destroys.Count > 0)
                 {
+                    Object obj = _destroys[0];
+                    _destroys.RemoveAt(0);
                     DestroyNow(obj);
                 }
-                _destroys.Clear();
                 if (pendingLevel != null)
                 {
                     string level = pendingLevel;

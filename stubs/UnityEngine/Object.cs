@@ -63,11 +63,16 @@ namespace UnityEngine
             return copy;
         }
 
+        /// <summary>
+        /// The copy is placed before its behaviours wake.
+        /// </summary>
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            GameObject copy = (GameObject)Instantiate(original);
+            GameObject copy = Engine.Clone((GameObject)original, null);
+            copy.name = original.name + "(Clone)";
             copy.transform.position = position;
             copy.transform.rotation = rotation;
+            Engine.Awake(copy);
             return copy;
         }
 
