@@ -591,6 +591,7 @@ public class RunTimeData : SingletonMonoBehaviour<RunTimeData>
     {
         ES2.Delete(_saveRankId);
         ES2.Delete(_saveCoinsId);
+        ES2.Delete(_saveTotalCoinsId);
         ES2.Delete(_saveTokenId);
         ES2.Delete(_saveXpId);
         ES2.Delete(_saveDidReviewId);

@@ -1,6 +1,6 @@
 // Stand-in for the Easy Save plug-in (ES2, ES8), not the plug-in itself: a small save file. ES2 keeps
-// values by key, read from the file under Application.persistentDataPath at first use;
-// ES8.Synchronize writes them back, so that the next run reads them.
+// values by key, read from the file under Application.persistentDataPath at first use; each
+// Save and Delete writes the file at once, as the plug-in does, so that the next run reads them.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -44,6 +44,7 @@ public static class ES2
     public static void Save<T>(T data, string id)
     {
         Values[id] = Convert.ToString(data, CultureInfo.InvariantCulture);
+        ES8.Synchronize();
     }
 
     public static T Load<T>(string id)
@@ -64,6 +65,7 @@ public static class ES2
     public static void Delete(string id)
     {
         Values.Remove(id);
+        ES8.Synchronize();
     }
 }
 

@@ -42,14 +42,15 @@ public class AchievementsTests : World
     [Fact]
     public void ALoadedUnlockIsNotSentAgainAndDeleteAllForgetsIt()
     {
-        RunTimeData data = Boot();
+        Boot();
         AchievementsManager.Instance.UnlockAchievement("legend");
-        data.Coins = 1;
+        AchievementsManager.Instance.IncrementAchievement("pimpMyRide", 5);
 
         Restart();
 
         AchievementsManager achievements = AchievementsManager.Instance;
         Assert.True(achievements.Get("legend").unlocked);
+        Assert.Equal(5, achievements.Get("pimpMyRide").currentValue);
         Assert.False(achievements.UnlockAchievement("legend"));
         Assert.Empty(PlayGameServices.unlockedAchievements);
 

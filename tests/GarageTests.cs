@@ -100,6 +100,11 @@ public class GarageTests : World
         Assert.Equal(1, data.Tokens);
         Assert.Equal(1, engine.VehicleData.SpeedUpgradeLevel);
         Assert.Equal("Engine\nStage 3", UpgradeAccessor.Instance.UpgradeLabel.text);
+
+        data = Restart();
+
+        Assert.Equal(1, data.Tokens);
+        Assert.Equal(1, VehicleManager.Instance.CurrentVehicle.SpeedUpgradeLevel);
     }
 
     [Fact]

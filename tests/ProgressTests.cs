@@ -33,7 +33,7 @@ public class ProgressTests : World
     }
 
     [Fact]
-    public void ValuesNotSynchronisedAreLostWithTheRun()
+    public void ValuesNotSavedAreLostWithTheRun()
     {
         RunTimeData data = Boot();
         data.CoinsNoSave = 50;
@@ -145,6 +145,7 @@ public class ProgressTests : World
         race.Aced = true;
         VehicleManager.Instance.CurrentVehicle.SpeedUpgradeLevel = 1;
         data.FirstStartup = false;
+        data.ControlMode = TelvevelEnum.eControlMode.TOUCH;
         data.Coins = 10;
 
         data = Restart();
@@ -153,11 +154,19 @@ public class ProgressTests : World
         Assert.Equal(3, race.BestPosition);
         Assert.True(race.Aced);
 
-        string[] keys = { "SaveCoins", "SaveFirstStartup", "car1SaveSpeedUpgradeLevel", "race2SaveBestTime", "race2SaveBestPosition", "race2SaveRaceAced", "risingStarSaveCurrentValue" };
+        string[] keys = { "SaveCoins", "SaveTotalCoins", "SaveFirstStartup", "car1SaveSpeedUpgradeLevel", "race2SaveBestTime", "race2SaveBestPosition", "race2SaveRaceAced", "risingStarSaveCurrentValue" };
         Assert.All(keys, key => Assert.True(ES2.Exists(key), key));
 
         RunTimeData.DeleteAll();
 
         Assert.All(keys, key => Assert.False(ES2.Exists(key), key));
+
+        data = Restart();
+
+        Assert.Equal(new[] { 0, 0 }, new[] { data.Coins, data.TotalCoins });
+        Assert.Equal(TelvevelEnum.eControlMode.UNSET, data.ControlMode);
+        Assert.Equal(-1, VehicleManager.Instance.CurrentVehicle.SpeedUpgradeLevel);
+        Assert.Equal(float.MaxValue, RaceManager.Instance.RaceSets[0].ChallengeList[0].BestTime);
+        Assert.Equal(0, AchievementsManager.Instance.Get("risingStar").currentValue);
     }
 }
