@@ -110,6 +110,7 @@ public class AdManager : MonoBehaviour {
 
     void AAdProvider_FinishedVideoAdEvent(string arg1, int arg2)
     {
+        AudioController.SetCategoryVolume("Music", 1);
     }
 
     void AAdProvider_FailToShowEvent(string obj)
@@ -126,6 +127,7 @@ public class AdManager : MonoBehaviour {
 
     void AAdProvider_CloseEvent(string obj)
     {
+        AudioController.SetCategoryVolume("Music", 1);
     }
 
     void AAdProvider_ClickEvent(string obj)
@@ -213,7 +215,7 @@ public class AdManager : MonoBehaviour {
             FetchInterstitial();
         }
         else
-            _interstitialProviders[0].Show(_fetchAndShowPlacement);
+            ShowInterstitial(_fetchAndShowPlacement);
     }
 
     void Update()
@@ -230,7 +232,7 @@ public class AdManager : MonoBehaviour {
 
             // After the wait, show the best lower-ranked ad, or give up when none loaded.
             if (_fetchedInterstitialIndex != -1)
-                _interstitialProviders[_fetchedInterstitialIndex].Show(_fetchAndShowPlacement);
+                ShowInterstitial(_fetchAndShowPlacement);
             _fetchAndShow = false;
         }
     }

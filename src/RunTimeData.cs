@@ -159,6 +159,7 @@ public class RunTimeData : SingletonMonoBehaviour<RunTimeData>
 		if (ES2.Exists(_saveXpId))
 		{
 			_xp = ES2.Load<int>(_saveXpId);
+			_xpMaxReached = _xp >= _xpMax;
 		}
 		
 		if (ES2.Exists(_saveCoinsId))
@@ -412,11 +413,11 @@ public class RunTimeData : SingletonMonoBehaviour<RunTimeData>
 			return _coins;
 		}
 		
-		// Only a positive new value adds its difference to TotalCoins, so spending lowers
-		// TotalCoins while reaching exactly 0 leaves it alone. Going from 500 to 300 adds -200.
+		// Only a gain adds its difference to TotalCoins, so spending leaves it alone. Going from
+		// 300 to 500 adds 200.
 		set
 		{
-            if (value > 0)
+            if (value > _coins)
             {
                 TotalCoins += (value - _coins);
             }

@@ -87,17 +87,17 @@ public class ProgressTests : World
     }
 
     [Fact]
-    public void TotalCoinsFollowsEarningAndSpendingButNotAnEmptyWallet()
+    public void TotalCoinsCountsEarningButNotSpending()
     {
         RunTimeData data = Boot();
         data.Coins = 500;
         Assert.Equal(500, data.TotalCoins);
 
         data.Coins = 300;
-        Assert.Equal(300, data.TotalCoins);
+        Assert.Equal(500, data.TotalCoins);
 
-        data.Coins = 0;
-        Assert.Equal(300, data.TotalCoins);
+        data.Coins = 400;
+        Assert.Equal(600, data.TotalCoins);
     }
 
     [Theory]

@@ -109,6 +109,9 @@ public class ServicesTests : World
         Levels.Activate();
         Engine.Step(2);
         Assert.Equal(2, shown.Count);
+        Assert.True(AdManager.Instance.ShowInterstitial());
+        Engine.Step();
+        Assert.Equal(3, shown.Count);
         Assert.False(AdManager.Instance.ShowVideo());
     }
 
