@@ -8,8 +8,8 @@ public class GameInputTouchLeft : MonoBehaviour
     void OnPress(bool pressed)
     {
         if ( pressed )
-            SingletonMonoBehaviour<GameInputTouchController>.Instance.Left = -1;
+            GameInputTouchController.Instance.Left = -1;
         else
-            SingletonMonoBehaviour<GameInputTouchController>.Instance.Left = 0;
+            GameInputTouchController.Instance.Left = 0;
     }
 }

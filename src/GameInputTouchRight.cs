@@ -8,8 +8,8 @@ public class GameInputTouchRight : MonoBehaviour
 	void OnPress(bool pressed)
 	{
 		if (pressed)
-			SingletonMonoBehaviour<GameInputTouchController>.Instance.Right = 1;
+			GameInputTouchController.Instance.Right = 1;
 		else
-			SingletonMonoBehaviour<GameInputTouchController>.Instance.Right = 0;
+			GameInputTouchController.Instance.Right = 0;
 	}
 }

@@ -40,13 +40,13 @@ public class GameUIMain : SingletonMonoBehaviour<GameUIMain>, IRGKUI
     {
         base.Awake();
 
-        SingletonMonoBehaviour<RunTimeData>.Instance.FirstStartup = false;
+        RunTimeData.Instance.FirstStartup = false;
 
         RaceManager = GetComponent(typeof(Race_Manager)) as Race_Manager;
 
         // The player prefab is loaded from Resources under "Vehicles/" by the current vehicle
         // identifier. It is null if no such resource exists.
-        RaceManager.HumanRacerPrefab = (GameObject)Resources.Load("Vehicles/" + SingletonMonoBehaviour<VehicleManager>.Instance.CurrentVehicleIdentifier);
+        RaceManager.HumanRacerPrefab = (GameObject)Resources.Load("Vehicles/" + VehicleManager.Instance.CurrentVehicleIdentifier);
         RacerList = RaceManager.RegisteredRacers;
 
 		StartCoroutine(GetPlayerRigidbody());
@@ -74,40 +74,40 @@ public class GameUIMain : SingletonMonoBehaviour<GameUIMain>, IRGKUI
 
         // PlayerDetails is set only by FixedUpdate, so at least one HUD update must have run
         // before this point.
-        SingletonMonoBehaviour<RunTimeData>.Instance.PlayerPositionFinish = (int)PlayerDetails.RacerStanding;
+        RunTimeData.Instance.PlayerPositionFinish = (int)PlayerDetails.RacerStanding;
 
-        if (SingletonMonoBehaviour<RunTimeData>.Instance.PlayerPositionFinish == 1)
+        if (RunTimeData.Instance.PlayerPositionFinish == 1)
         {
-            SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.Aced = true;
+            RunTimeData.Instance.CurrentRace.Aced = true;
         }
-        else if (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.RaceType == TelvevelEnum.eRaceType.LAP_KNOCKOUT)
+        else if (RunTimeData.Instance.CurrentRace.RaceType == TelvevelEnum.eRaceType.LAP_KNOCKOUT)
         {
             PopupManager.CreatePopup("Too slow !\nYou've been disqualified", 3f);
         }
 
-        SingletonMonoBehaviour<RandomationCameraIRGKCameraImpl>.Instance.enabled = false;
+        RandomationCameraIRGKCameraImpl.Instance.enabled = false;
 
-        SingletonMonoBehaviour<RunTimeData>.Instance.ShowScore = true;
+        RunTimeData.Instance.ShowScore = true;
         // Lower is better. The stored best time is replaced only when strictly beaten.
-        if (PlayerDetails.RacerBestTime < SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestTime)
+        if (PlayerDetails.RacerBestTime < RunTimeData.Instance.CurrentRace.BestTime)
         {
-            SingletonMonoBehaviour<RunTimeData>.Instance.IsNewBestTime = true;
-            SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestTime = PlayerDetails.RacerBestTime;
+            RunTimeData.Instance.IsNewBestTime = true;
+            RunTimeData.Instance.CurrentRace.BestTime = PlayerDetails.RacerBestTime;
         }
         else
         {
-            SingletonMonoBehaviour<RunTimeData>.Instance.IsNewBestTime = false;
+            RunTimeData.Instance.IsNewBestTime = false;
         }
 
-        SingletonMonoBehaviour<RunTimeData>.Instance.BestTime = PlayerDetails.RacerBestTime;
-        SingletonMonoBehaviour<RunTimeData>.Instance.TotalTime = PlayerDetails.RacerTotalTime;
+        RunTimeData.Instance.BestTime = PlayerDetails.RacerBestTime;
+        RunTimeData.Instance.TotalTime = PlayerDetails.RacerTotalTime;
 
-        if (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.RaceCategory == TelvevelEnum.eRaceCategory.RACE)
+        if (RunTimeData.Instance.CurrentRace.RaceCategory == TelvevelEnum.eRaceCategory.RACE)
         {
             // The leaderboard takes whole milliseconds, truncated: 83.4567 s becomes 83456. Only
             // the RACE category submits a score.
             long ms = (long)(PlayerDetails.RacerTotalTime * 1000);
-            GameServicesManager.Leaderboards.SubmitScore(SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.LeaderboardId, ms);
+            GameServicesManager.Leaderboards.SubmitScore(RunTimeData.Instance.CurrentRace.LeaderboardId, ms);
         }
 
 
@@ -115,37 +115,37 @@ public class GameUIMain : SingletonMonoBehaviour<GameUIMain>, IRGKUI
         // of 4, first place pays the third, second and first pools. With a previous best of 2, it
         // pays only the first pool.
         int earnedTokensInRace = 0;
-        if (SingletonMonoBehaviour<RunTimeData>.Instance.PlayerPositionFinish == 1)
+        if (RunTimeData.Instance.PlayerPositionFinish == 1)
         {
-            if (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestPosition > 3)
+            if (RunTimeData.Instance.CurrentRace.BestPosition > 3)
             {
-                earnedTokensInRace += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.ThirdPrizePoolInTokens;
+                earnedTokensInRace += RunTimeData.Instance.CurrentRace.ThirdPrizePoolInTokens;
             }
-            if (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestPosition > 2)
+            if (RunTimeData.Instance.CurrentRace.BestPosition > 2)
             {
-                earnedTokensInRace += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.SecondPrizePoolInTokens;
+                earnedTokensInRace += RunTimeData.Instance.CurrentRace.SecondPrizePoolInTokens;
             }
-            if (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestPosition > 1)
+            if (RunTimeData.Instance.CurrentRace.BestPosition > 1)
             {
-                earnedTokensInRace += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.FirstPrizePoolInTokens;
+                earnedTokensInRace += RunTimeData.Instance.CurrentRace.FirstPrizePoolInTokens;
             }
         }
-        else if (SingletonMonoBehaviour<RunTimeData>.Instance.PlayerPositionFinish == 2)
+        else if (RunTimeData.Instance.PlayerPositionFinish == 2)
         {
-            if (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestPosition > 3)
+            if (RunTimeData.Instance.CurrentRace.BestPosition > 3)
             {
-                earnedTokensInRace += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.ThirdPrizePoolInTokens;
+                earnedTokensInRace += RunTimeData.Instance.CurrentRace.ThirdPrizePoolInTokens;
             }
-            if (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestPosition > 2)
+            if (RunTimeData.Instance.CurrentRace.BestPosition > 2)
             {
-                earnedTokensInRace += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.SecondPrizePoolInTokens;
+                earnedTokensInRace += RunTimeData.Instance.CurrentRace.SecondPrizePoolInTokens;
             }
         }
-        else if (SingletonMonoBehaviour<RunTimeData>.Instance.PlayerPositionFinish == 3)
+        else if (RunTimeData.Instance.PlayerPositionFinish == 3)
         {
-            if (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestPosition > 3)
+            if (RunTimeData.Instance.CurrentRace.BestPosition > 3)
             {
-                earnedTokensInRace += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.ThirdPrizePoolInTokens;
+                earnedTokensInRace += RunTimeData.Instance.CurrentRace.ThirdPrizePoolInTokens;
             }
         }
 
@@ -153,105 +153,105 @@ public class GameUIMain : SingletonMonoBehaviour<GameUIMain>, IRGKUI
         // save per pool would keep only the last one.
         if (earnedTokensInRace > 0)
         {
-            SingletonMonoBehaviour<RunTimeData>.Instance.TokensOnlySave += earnedTokensInRace;
+            RunTimeData.Instance.TokensOnlySave += earnedTokensInRace;
         }
 
         // Coins pay the full pool for the finishing place. If that place or better was reached
         // before, the pool is halved by integer division, so 125 becomes 62. Places below third
         // earn nothing.
         int earnedCoinsInRace = 0;
-        if (SingletonMonoBehaviour<RunTimeData>.Instance.PlayerPositionFinish == 1)
+        if (RunTimeData.Instance.PlayerPositionFinish == 1)
         {
-            if (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestPosition <= 1)
+            if (RunTimeData.Instance.CurrentRace.BestPosition <= 1)
             {
-                SingletonMonoBehaviour<RunTimeData>.Instance.CoinsOnlySave += (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.FirstPrizePoolInCoins / 2);
-                earnedCoinsInRace = (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.FirstPrizePoolInCoins / 2);
+                RunTimeData.Instance.CoinsOnlySave += (RunTimeData.Instance.CurrentRace.FirstPrizePoolInCoins / 2);
+                earnedCoinsInRace = (RunTimeData.Instance.CurrentRace.FirstPrizePoolInCoins / 2);
             }
             else
             {
-                SingletonMonoBehaviour<RunTimeData>.Instance.CoinsOnlySave += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.FirstPrizePoolInCoins;
-                earnedCoinsInRace = SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.FirstPrizePoolInCoins;
+                RunTimeData.Instance.CoinsOnlySave += RunTimeData.Instance.CurrentRace.FirstPrizePoolInCoins;
+                earnedCoinsInRace = RunTimeData.Instance.CurrentRace.FirstPrizePoolInCoins;
             }
         }
-        else if (SingletonMonoBehaviour<RunTimeData>.Instance.PlayerPositionFinish == 2)
+        else if (RunTimeData.Instance.PlayerPositionFinish == 2)
         {
-            if (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestPosition <= 2)
+            if (RunTimeData.Instance.CurrentRace.BestPosition <= 2)
             {
-                SingletonMonoBehaviour<RunTimeData>.Instance.CoinsOnlySave += (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.SecondPrizePoolInCoins / 2);
-                earnedCoinsInRace = (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.SecondPrizePoolInCoins / 2);
+                RunTimeData.Instance.CoinsOnlySave += (RunTimeData.Instance.CurrentRace.SecondPrizePoolInCoins / 2);
+                earnedCoinsInRace = (RunTimeData.Instance.CurrentRace.SecondPrizePoolInCoins / 2);
             }
             else
             {
-                SingletonMonoBehaviour<RunTimeData>.Instance.CoinsOnlySave += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.SecondPrizePoolInCoins;
-                earnedCoinsInRace = SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.SecondPrizePoolInCoins;
+                RunTimeData.Instance.CoinsOnlySave += RunTimeData.Instance.CurrentRace.SecondPrizePoolInCoins;
+                earnedCoinsInRace = RunTimeData.Instance.CurrentRace.SecondPrizePoolInCoins;
             }
         }
-        else if (SingletonMonoBehaviour<RunTimeData>.Instance.PlayerPositionFinish == 3)
+        else if (RunTimeData.Instance.PlayerPositionFinish == 3)
         {
-            if (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestPosition <= 3)
+            if (RunTimeData.Instance.CurrentRace.BestPosition <= 3)
             {
-                SingletonMonoBehaviour<RunTimeData>.Instance.CoinsOnlySave += (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.ThirdPrizePoolInCoins / 2);
-                earnedCoinsInRace = (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.ThirdPrizePoolInCoins / 2);
+                RunTimeData.Instance.CoinsOnlySave += (RunTimeData.Instance.CurrentRace.ThirdPrizePoolInCoins / 2);
+                earnedCoinsInRace = (RunTimeData.Instance.CurrentRace.ThirdPrizePoolInCoins / 2);
             }
             else
             {
-                SingletonMonoBehaviour<RunTimeData>.Instance.CoinsOnlySave += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.ThirdPrizePoolInCoins;
-                earnedCoinsInRace = SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.ThirdPrizePoolInCoins;
+                RunTimeData.Instance.CoinsOnlySave += RunTimeData.Instance.CurrentRace.ThirdPrizePoolInCoins;
+                earnedCoinsInRace = RunTimeData.Instance.CurrentRace.ThirdPrizePoolInCoins;
             }
         }
 
         // XP uses the same full-or-half rule as coins.
         int earnedXpInRace = 0;
-        if (SingletonMonoBehaviour<RunTimeData>.Instance.PlayerPositionFinish == 1)
+        if (RunTimeData.Instance.PlayerPositionFinish == 1)
         {
-            if (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestPosition <= 1)
+            if (RunTimeData.Instance.CurrentRace.BestPosition <= 1)
             {
-                SingletonMonoBehaviour<RunTimeData>.Instance.XpOnlySave += (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.FirstPrizePoolInXp / 2);
-                earnedXpInRace = (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.FirstPrizePoolInXp / 2);
+                RunTimeData.Instance.XpOnlySave += (RunTimeData.Instance.CurrentRace.FirstPrizePoolInXp / 2);
+                earnedXpInRace = (RunTimeData.Instance.CurrentRace.FirstPrizePoolInXp / 2);
             }
             else
             {
-                SingletonMonoBehaviour<RunTimeData>.Instance.XpOnlySave += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.FirstPrizePoolInXp;
-                earnedXpInRace = SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.FirstPrizePoolInXp;
+                RunTimeData.Instance.XpOnlySave += RunTimeData.Instance.CurrentRace.FirstPrizePoolInXp;
+                earnedXpInRace = RunTimeData.Instance.CurrentRace.FirstPrizePoolInXp;
             }
         }
-        else if (SingletonMonoBehaviour<RunTimeData>.Instance.PlayerPositionFinish == 2)
+        else if (RunTimeData.Instance.PlayerPositionFinish == 2)
         {
-            if (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestPosition <= 2)
+            if (RunTimeData.Instance.CurrentRace.BestPosition <= 2)
             {
-                SingletonMonoBehaviour<RunTimeData>.Instance.XpOnlySave += (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.SecondPrizePoolInXp / 2);
-                earnedXpInRace = (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.SecondPrizePoolInXp / 2);
+                RunTimeData.Instance.XpOnlySave += (RunTimeData.Instance.CurrentRace.SecondPrizePoolInXp / 2);
+                earnedXpInRace = (RunTimeData.Instance.CurrentRace.SecondPrizePoolInXp / 2);
             }
             else
             {
-                SingletonMonoBehaviour<RunTimeData>.Instance.XpOnlySave += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.SecondPrizePoolInXp;
-                earnedXpInRace = SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.SecondPrizePoolInXp;
+                RunTimeData.Instance.XpOnlySave += RunTimeData.Instance.CurrentRace.SecondPrizePoolInXp;
+                earnedXpInRace = RunTimeData.Instance.CurrentRace.SecondPrizePoolInXp;
             }
         }
-        else if (SingletonMonoBehaviour<RunTimeData>.Instance.PlayerPositionFinish == 3)
+        else if (RunTimeData.Instance.PlayerPositionFinish == 3)
         {
-            if (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestPosition <= 3)
+            if (RunTimeData.Instance.CurrentRace.BestPosition <= 3)
             {
-                SingletonMonoBehaviour<RunTimeData>.Instance.XpOnlySave += (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.ThirdPrizePoolInXp / 2);
-                earnedXpInRace = (SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.ThirdPrizePoolInXp / 2);
+                RunTimeData.Instance.XpOnlySave += (RunTimeData.Instance.CurrentRace.ThirdPrizePoolInXp / 2);
+                earnedXpInRace = (RunTimeData.Instance.CurrentRace.ThirdPrizePoolInXp / 2);
             }
             else
             {
-                SingletonMonoBehaviour<RunTimeData>.Instance.XpOnlySave += SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.ThirdPrizePoolInXp;
-                earnedXpInRace = SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.ThirdPrizePoolInXp;
+                RunTimeData.Instance.XpOnlySave += RunTimeData.Instance.CurrentRace.ThirdPrizePoolInXp;
+                earnedXpInRace = RunTimeData.Instance.CurrentRace.ThirdPrizePoolInXp;
             }
         }
 
         // This must run after all three reward blocks, because each of them compares against the
         // previous best.
-        if (SingletonMonoBehaviour<RunTimeData>.Instance.PlayerPositionFinish < SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestPosition)
+        if (RunTimeData.Instance.PlayerPositionFinish < RunTimeData.Instance.CurrentRace.BestPosition)
         {
-            SingletonMonoBehaviour<RunTimeData>.Instance.CurrentRace.BestPosition = SingletonMonoBehaviour<RunTimeData>.Instance.PlayerPositionFinish;
+            RunTimeData.Instance.CurrentRace.BestPosition = RunTimeData.Instance.PlayerPositionFinish;
         }
 
-        SingletonMonoBehaviour<RunTimeData>.Instance.EarnedTokens = earnedTokensInRace;
-        SingletonMonoBehaviour<RunTimeData>.Instance.EarnedCoins = earnedCoinsInRace;
-        SingletonMonoBehaviour<RunTimeData>.Instance.EarnedXp = earnedXpInRace;
+        RunTimeData.Instance.EarnedTokens = earnedTokensInRace;
+        RunTimeData.Instance.EarnedCoins = earnedCoinsInRace;
+        RunTimeData.Instance.EarnedXp = earnedXpInRace;
 
         // The menu return waits two seconds, so the call below runs before the scene changes.
         StartCoroutine(GoBackToMenu());
@@ -312,7 +312,7 @@ public class GameUIMain : SingletonMonoBehaviour<GameUIMain>, IRGKUI
 
 
 
-        SingletonMonoBehaviour<InGameTimerSingleton>.Instance.TimerLabel.text = MiscHelper.FormatTime(RaceManager.TimeTotal);
+        InGameTimerSingleton.Instance.TimerLabel.text = MiscHelper.FormatTime(RaceManager.TimeTotal);
 
         // Rescanned every step. If several racers are flagged as the player, the last one wins.
         for (int i = 0; i < RacerList.Count; i++)
@@ -322,11 +322,11 @@ public class GameUIMain : SingletonMonoBehaviour<GameUIMain>, IRGKUI
         }
 
         if (PlayerDetails != null)
-            SingletonMonoBehaviour<InGamePositionSingleton>.Instance.Label.text = PlayerDetails.RacerStanding.ToString() + " / " + RacerList.Count.ToString();
+            InGamePositionSingleton.Instance.Label.text = PlayerDetails.RacerStanding.ToString() + " / " + RacerList.Count.ToString();
 
 		// Meters per second times 2.6, without decimals: 30 shows as 78.
-		SingletonMonoBehaviour<InGameSpeedSingleton>.Instance.Label.text = string.Format("{0:0}", PlayerRigidbody.velocity.magnitude * 2.6f);
-		SingletonMonoBehaviour<InGameLapSingleton>.Instance.Label.text = RaceManager.RaceActiveLap.ToString() + " / " + RaceManager.RaceLaps.ToString();
+		InGameSpeedSingleton.Instance.Label.text = string.Format("{0:0}", PlayerRigidbody.velocity.magnitude * 2.6f);
+		InGameLapSingleton.Instance.Label.text = RaceManager.RaceActiveLap.ToString() + " / " + RaceManager.RaceLaps.ToString();
 
     }
 
@@ -335,7 +335,7 @@ public class GameUIMain : SingletonMonoBehaviour<GameUIMain>, IRGKUI
         yield return new WaitForSeconds(2);
 
         // One time per racer, stored in finishing order.
-        SingletonMonoBehaviour<RunTimeData>.Instance.PlayersTime = new float[RacerList.Count];
+        RunTimeData.Instance.PlayersTime = new float[RacerList.Count];
         List<Racer_Detail> leaders = new List<Racer_Detail>();
         for (int i = 0; i < RacerList.Count; i++)
         {
@@ -360,7 +360,7 @@ public class GameUIMain : SingletonMonoBehaviour<GameUIMain>, IRGKUI
                 rd.RacerTotalTime = leaders[i - 1].RacerTotalTime + Random.Range(3f, 10f); // 3-10 seconds later than the previous racer
             }
 
-            SingletonMonoBehaviour<RunTimeData>.Instance.PlayersTime[i] = rd.RacerTotalTime;
+            RunTimeData.Instance.PlayersTime[i] = rd.RacerTotalTime;
         }
 
         PopupManager.CreateLoadingPopup();
@@ -379,10 +379,10 @@ public class GameUIMain : SingletonMonoBehaviour<GameUIMain>, IRGKUI
     /// </summary>
     public static Racer_Detail GetPlayerDetail()
     {
-        for (int i = 0; i < SingletonMonoBehaviour<GameUIMain>.Instance.RacerList.Count; i++)
+        for (int i = 0; i < Instance.RacerList.Count; i++)
         {
-            if (SingletonMonoBehaviour<GameUIMain>.Instance.RacerList[i].IsPlayer)
-                return SingletonMonoBehaviour<GameUIMain>.Instance.RacerList[i];
+            if (Instance.RacerList[i].IsPlayer)
+                return Instance.RacerList[i];
         }
         return null;
     }

@@ -7,7 +7,7 @@ public class GameUIPlayMusic : MonoBehaviour
 	/// </summary>
 	void Start () 
 	{
-		if (SingletonMonoBehaviour<RunTimeData>.Instance.SoundEnabled)
+		if (RunTimeData.Instance.SoundEnabled)
 		{
 			AudioController.Play("In-game");
 		}

@@ -13,7 +13,7 @@ public class GameUIRecoverButton : MonoBehaviour
 
     private void Start()
     {
-        waypointContainer = SingletonMonoBehaviour<GameUIMain>.Instance.RaceManager.Waypoints;
+        waypointContainer = GameUIMain.Instance.RaceManager.Waypoints;
         GetWaypoints();
     }
 
@@ -45,9 +45,9 @@ public class GameUIRecoverButton : MonoBehaviour
     private void OnClick()
     {
         // レースが始まっていなければ何もしない
-        if (!SingletonMonoBehaviour<GameUIMain>.Instance.RaceManager.IsRaceStarted) { return; }
+        if (!GameUIMain.Instance.RaceManager.IsRaceStarted) { return; }
 
-        var player = SingletonMonoBehaviour<InGamePlayerSingleton>.Instance.gameObject;
+        var player = InGamePlayerSingleton.Instance.gameObject;
 
         // Waypoints farther away than this starting distance are never chosen, and at least one
         // waypoint is needed to pick a target.

@@ -383,23 +383,23 @@ public class RunTimeData : SingletonMonoBehaviour<RunTimeData>
 
             // Passing a threshold unlocks every lower tier again on each set, so UnlockAchievement
             // runs on every change past 5000.
-            AchievementsManager.Achievement achievement_1 = SingletonMonoBehaviour<AchievementsManager>.Instance.Get("recognizedRacer");
-            AchievementsManager.Achievement achievement_2 = SingletonMonoBehaviour<AchievementsManager>.Instance.Get("professionalRacer");
-            AchievementsManager.Achievement achievement_3 = SingletonMonoBehaviour<AchievementsManager>.Instance.Get("worldClassRacer");
+            AchievementsManager.Achievement recognizedRacer = AchievementsManager.Instance.Get("recognizedRacer");
+            AchievementsManager.Achievement professionalRacer = AchievementsManager.Instance.Get("professionalRacer");
+            AchievementsManager.Achievement worldClassRacer = AchievementsManager.Instance.Get("worldClassRacer");
 
             if (_totalCoins >= 5000)
             {
-                SingletonMonoBehaviour<AchievementsManager>.Instance.UnlockAchievement(achievement_1);
+                AchievementsManager.Instance.UnlockAchievement(recognizedRacer);
             }
 
             if (_totalCoins >= 10000)
             {
-                SingletonMonoBehaviour<AchievementsManager>.Instance.UnlockAchievement(achievement_2);
+                AchievementsManager.Instance.UnlockAchievement(professionalRacer);
             }
 
             if (_totalCoins >= 20000)
             {
-                SingletonMonoBehaviour<AchievementsManager>.Instance.UnlockAchievement(achievement_3);
+                AchievementsManager.Instance.UnlockAchievement(worldClassRacer);
             }
 
         }
