@@ -63,7 +63,7 @@ public class AchievementsManager : SingletonMonoBehaviour<AchievementsManager>
             // A restored unlocked flag makes _unlockAchievement return at once without calling the
             // service.
             if (unlocked)
-                (AchievementsManager.Instance)._unlockAchievement(this);
+                AchievementsManager.Instance._unlockAchievement(this);
         }
         public void Delete() {
             ES2.Delete(name_key + "SaveCurrentValue");

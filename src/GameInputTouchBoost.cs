@@ -47,7 +47,7 @@ public class GameInputTouchBoost : MonoBehaviour
 
     void LateUpdate()
     {
-        if (BoostDown) BoostDown = new bool();
-        if (BoostUp) BoostUp = new bool();
+        if (BoostDown) BoostDown = false;
+        if (BoostUp) BoostUp = false;
     }
 }

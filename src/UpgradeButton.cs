@@ -204,8 +204,7 @@ public class UpgradeButton : MonoBehaviour
                 TweenAlpha.Begin(UpgradeCoinsOrTokensBuyPanel.Instance.gameObject, 0.3f, 1).method = UITweener.Method.EaseOut;
                 // The coin price is a percentage of the car's own coin price, truncated by the int
                 // cast: 7 percent of 1250 is 87.5, charged as 87.
-                float tmp = ((float)CurrentUpgrade.PricePercentage / 100.0f) * (float)VehicleData.PriceInCoins;   
-                CurrentPriceInCoins = (int)tmp;
+                CurrentPriceInCoins = (int)(CurrentUpgrade.PricePercentage / 100.0f * VehicleData.PriceInCoins);
                 CurrentPriceInTokens = CurrentUpgrade.PriceInTokens;
                 
                 UpgradeCoinsOrTokensBuyPanel.Instance.CoinsLabel.text = CurrentPriceInCoins.ToString();
@@ -215,8 +214,7 @@ public class UpgradeButton : MonoBehaviour
             else if (CurrentUpgrade.PricePercentage > 0)
             {
                 TweenAlpha.Begin(UpgradeCoinsBuyPanel.Instance.gameObject, 0.3f, 1).method = UITweener.Method.EaseOut;
-                float tmp = ((float)CurrentUpgrade.PricePercentage / 100.0f) * (float)VehicleData.PriceInCoins;
-                CurrentPriceInCoins = (int)tmp;
+                CurrentPriceInCoins = (int)(CurrentUpgrade.PricePercentage / 100.0f * VehicleData.PriceInCoins);
                 UpgradeCoinsBuyPanel.Instance.CoinsLabel.text = CurrentPriceInCoins.ToString();
             }
             else if (CurrentUpgrade.PriceInTokens > 0)

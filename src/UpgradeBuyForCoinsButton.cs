@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class UpgradeBuyForCoinsButton : MonoBehaviour
@@ -6,17 +5,17 @@ public class UpgradeBuyForCoinsButton : MonoBehaviour
 	private void OnClick()
 	{
 		// The name and price come from the last focused UpgradeButton.
-		UIConfirmationPopup uIConfirmationPopup = PopupManager.CreateConfirmationPopup("Do you want to upgrade your car with\n" + UpgradeButton.CurrentUpgradeName + " ?");
+		UIConfirmationPopup confirmationPopup = PopupManager.CreateConfirmationPopup("Do you want to upgrade your car with\n" + UpgradeButton.CurrentUpgradeName + " ?");
 
-		uIConfirmationPopup.OnConfirm += new Action(() =>
+		confirmationPopup.OnConfirm += () =>
 			{
 				// Funds are checked only when the player confirms, against the price stored by the
 				// last Focus.
-				if (SingletonMonoBehaviour<RunTimeData>.Instance.Coins >= UpgradeButton.CurrentPriceInCoins)
+				if (RunTimeData.Instance.Coins >= UpgradeButton.CurrentPriceInCoins)
 				{
 					// Coins are taken before the level rises. Focus and CheckAchievements below
 					// both read the raised level.
-					SingletonMonoBehaviour<RunTimeData>.Instance.Coins -= UpgradeButton.CurrentPriceInCoins;
+					RunTimeData.Instance.Coins -= UpgradeButton.CurrentPriceInCoins;
 					// Turbo raises AccelerationUpgradeLevel and engine raises SpeedUpgradeLevel.
 					// These must match the fields Focus reads.
 					switch (UpgradeButton.CurrentUpgradeButton.UpgradeType)
@@ -45,16 +44,16 @@ public class UpgradeBuyForCoinsButton : MonoBehaviour
 				}
 				else
 				{
-					UIConfirmationPopup uIConfirmationPopup2 = PopupManager.CreateConfirmationPopup("Do you want to visit the shop to get more coins ?");
+					UIConfirmationPopup shopPopup = PopupManager.CreateConfirmationPopup("Do you want to visit the shop to get more coins ?");
 
-					uIConfirmationPopup2.OnConfirm += new Action(() =>
+					shopPopup.OnConfirm += () =>
 					{
 						// The upgrade screen is destroyed before the shop opens through the plus
 						// button's OnClick handler.
-						UnityEngine.Object.Destroy(SingletonMonoBehaviour<UpgradeAccessor>.Instance.gameObject);
-						SingletonMonoBehaviour<PlusButtonAccessor>.Instance.gameObject.SendMessage("OnClick");
-                    });
+						Destroy(UpgradeAccessor.Instance.gameObject);
+						PlusButtonAccessor.Instance.gameObject.SendMessage("OnClick");
+                    };
 				}				
-			});
+			};
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -8,20 +7,20 @@ public class UpgradeBuyForTokensButton : MonoBehaviour
 {
 	private void OnClick()
 	{
-		UIConfirmationPopup uIConfirmationPopup = PopupManager.CreateConfirmationPopup("Do you want to upgrade your car with\n" + UpgradeButton.CurrentUpgradeName + " ?");
+		UIConfirmationPopup confirmationPopup = PopupManager.CreateConfirmationPopup("Do you want to upgrade your car with\n" + UpgradeButton.CurrentUpgradeName + " ?");
 
-		uIConfirmationPopup.OnCancel += new Action(() =>
+		confirmationPopup.OnCancel += () =>
 		{
-		});
+		};
 
-		uIConfirmationPopup.OnConfirm += new Action(() =>
+		confirmationPopup.OnConfirm += () =>
 		{
 			// The token balance is checked at confirm time, not when the popup opens.
-			if (SingletonMonoBehaviour<RunTimeData>.Instance.Tokens >= UpgradeButton.CurrentPriceInTokens)
+			if (RunTimeData.Instance.Tokens >= UpgradeButton.CurrentPriceInTokens)
 			{
 				// Tokens are taken before the level rises, so the refocus and the achievement
 				// check see the new level.
-				SingletonMonoBehaviour<RunTimeData>.Instance.Tokens -= UpgradeButton.CurrentPriceInTokens;
+				RunTimeData.Instance.Tokens -= UpgradeButton.CurrentPriceInTokens;
 				switch (UpgradeButton.CurrentUpgradeButton.UpgradeType)
 				{
 				case TelvevelEnum.eUpgradeType.ENGINE:
@@ -46,15 +45,15 @@ public class UpgradeBuyForTokensButton : MonoBehaviour
 			}
 			else
 			{
-				UIConfirmationPopup uIConfirmationPopup2 = PopupManager.CreateConfirmationPopup("Do you want to visit the shop to get more tokens ?");
+				UIConfirmationPopup shopPopup = PopupManager.CreateConfirmationPopup("Do you want to visit the shop to get more tokens ?");
 				
-				uIConfirmationPopup2.OnConfirm += new Action(() =>
+				shopPopup.OnConfirm += () =>
 				{
 					// The upgrade screen is removed before the shop opens.
-					UnityEngine.Object.Destroy(SingletonMonoBehaviour<UpgradeAccessor>.Instance.gameObject);
-					SingletonMonoBehaviour<PlusButtonAccessor>.Instance.gameObject.SendMessage("OnClick");
-				});
+					Destroy(UpgradeAccessor.Instance.gameObject);
+					PlusButtonAccessor.Instance.gameObject.SendMessage("OnClick");
+				};
 			}
-		});
+		};
 	}
 }
