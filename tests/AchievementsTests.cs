@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// Job 15: achievements saved locally and sent to the game services once.
+/// Achievements saved locally and sent to the game services once.
 /// </summary>
 public class AchievementsTests : World
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 9, 13 and 14: the touch controls, the chase camera and the track effects.
+/// The touch controls, the chase camera and the track effects.
 /// </summary>
 public class ControlsTests : World
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 3 to 6: inspecting and buying upgrades in the garage, and the car's data.
+/// Inspecting and buying upgrades in the garage, and the car's data.
 /// </summary>
 public class GarageTests : World
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1, 2 and 20: the saved progress, the wallet and experience rules, and the full reset.
+/// The saved progress, the wallet and experience rules, and the full reset.
 /// </summary>
 public class ProgressTests : World
 {

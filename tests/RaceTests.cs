@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 7, 8, 10, 11 and 12: the race's lights and HUD, its finish and rewards, the pause menu, the
+/// The race's lights and HUD, its finish and rewards, the pause menu, the
 /// recover button, the tutorial and the music.
 /// </summary>
 public class RaceTests : World

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 16 to 19: sign-in, leaderboards, interstitial ads and the in-app store, on the phone
+/// Sign-in, leaderboards, interstitial ads and the in-app store, on the phone
 /// plug-ins' stand-ins.
 /// </summary>
 public class ServicesTests : World
